@@ -43,6 +43,8 @@ namespace DCSStart
                 buttonViewDiscInfo.ToolTip = textViewDiscInfo.Text;
                 this.textSplashHome.Text = "Home";
                 buttonSplashHome.ToolTip = textSplashHome.Text;
+                this.textRefresh.Text = "Refresh";
+                buttonRefresh.ToolTip = textRefresh.Text;
                 // When no second command is configured, the button is removed rather than hidden,
                 // so its handler cannot fire.
                 if (string.IsNullOrEmpty(_Options.ViewerCommand2))
