@@ -80,8 +80,9 @@ namespace DCSStart
                     InitializeCoreWebView2(_Options.SplashPage);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }
         }
 
@@ -237,7 +238,7 @@ namespace DCSStart
             {
                 if (_isWV2RuntimeInstalled)
                 {
-                    webView2Splash.CoreWebView2.Navigate(url);
+                    webView2Splash.CoreWebView2.Navigate(new Uri(url).AbsoluteUri);
                 }
                 else
                 {
@@ -318,8 +319,8 @@ namespace DCSStart
 
         /// <summary>
         /// This runs on the worker thread. After the child starts, it blocks for WaitInterval so
-        /// the wait screen stays up that long. Exceptions are swallowed so the completed handler
-        /// still runs and hides the wait screen.
+        /// the wait screen stays up that long. A launch failure is handed to the completed handler
+        /// as the result, which reports it.
         /// </summary>
         private void DoLaunchViewer(object sender, DoWorkEventArgs e)
         {
@@ -330,8 +331,9 @@ namespace DCSStart
                 ManualResetEvent t = new ManualResetEvent(false);
                 t.WaitOne(_Options.WaitInterval);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                e.Result = ex;
             }
         }
 
@@ -343,7 +345,11 @@ namespace DCSStart
         {
             // Hide myself as soon as we finished
             _waitWindow.Hide();
-            if (_Options.ExitOnRunViewer)
+            if (e.Result is Exception ex)
+            {
+                MessageBox.Show(ex.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
+            else if (_Options.ExitOnRunViewer)
             {
                 // Close the application altogether
                 Close();

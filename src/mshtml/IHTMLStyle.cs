@@ -9,6 +9,7 @@ namespace mshtml
     [ComImport]
     [Guid("3050F25E-98B5-11CF-BB82-00AA00BDCE0B")]
     [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLStyle
     {
         /// <summary>
