@@ -121,7 +121,7 @@ namespace DCSStart
                 }
                 else
                 {
-                    Title = string.Format("{0}", _Options.WindowTitle, strGetDocTitle);
+                    Title = _Options.WindowTitle;
                 }
 
                 ((IHTMLDocument2)activeX).body.style.overflow = "auto";
@@ -149,7 +149,7 @@ namespace DCSStart
             {
                 Int32 proc_count = runningViewers.GetUpperBound(0) + 1;
 
-                MessageBoxResult dr = MessageBox.Show(string.Format("It appears that there are {0} instance(s) of the viewer {1} already running. Do you want to launch a new instance?", proc_count.ToString(), filename), _Options.ViewerText, MessageBoxButton.YesNo, MessageBoxImage.Question);
+                MessageBoxResult dr = MessageBox.Show(string.Format("It appears that there are {0} instance(s) of the viewer {1} already running. Do you want to launch a new instance?", proc_count, filename), _Options.ViewerText, MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (dr == MessageBoxResult.No)
                 {
                     // Focus goes to the first process returned.
@@ -244,8 +244,7 @@ namespace DCSStart
                 {
                     // WebBrowser needs an absolute Uri. A relative path throws here and is
                     // reported in the message box.
-                    Uri local = new Uri(url);
-                    webBrowserSplash.Navigate(local);
+                    webBrowserSplash.Navigate(new Uri(url));
                 }
 
             }
@@ -304,7 +303,7 @@ namespace DCSStart
                 // is appended, e.g. "Disc - Welcome". An empty title gives "Disc - ".
                 if (!string.IsNullOrEmpty(strGetDocTitle) && strGetDocTitle.Contains("-"))
                 {
-                    Title = string.Format("{0}", strGetDocTitle);
+                    Title = strGetDocTitle;
                 }
                 else
                 {
