@@ -318,22 +318,15 @@ namespace DCSStart
 
         /// <summary>
         /// This runs on the worker thread. After the child starts, it blocks for WaitInterval so
-        /// the wait screen stays up that long. A launch failure is handed to the completed handler
-        /// as the result, which reports it.
+        /// the wait screen stays up that long. A launch failure reaches the completed handler as
+        /// e.Error, which reports it.
         /// </summary>
         private void DoLaunchViewer(object sender, DoWorkEventArgs e)
         {
-            try
-            {
-                LaunchViewerInfo info = (LaunchViewerInfo)e.Argument;
-                StartUtils.RunChildProc(info.viewerCommand, info.viewerWorkingDir, info.viewerArgs);  // Start the Viewer
-                ManualResetEvent t = new ManualResetEvent(false);
-                t.WaitOne(_Options.WaitInterval);
-            }
-            catch (Exception ex)
-            {
-                e.Result = ex;
-            }
+            LaunchViewerInfo info = (LaunchViewerInfo)e.Argument;
+            StartUtils.RunChildProc(info.viewerCommand, info.viewerWorkingDir, info.viewerArgs);  // Start the Viewer
+            ManualResetEvent t = new ManualResetEvent(false);
+            t.WaitOne(_Options.WaitInterval);
         }
 
         /// <summary>
@@ -344,9 +337,9 @@ namespace DCSStart
         {
             // Hide myself as soon as we finished
             _waitWindow.Hide();
-            if (e.Result is Exception ex)
+            if (e.Error != null)
             {
-                MessageBox.Show(ex.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                MessageBox.Show(e.Error.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }
             else if (_Options.ExitOnRunViewer)
             {
